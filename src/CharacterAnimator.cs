@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterAnimator : MonoBehaviour
+{
+    public Animator currentAnimator;
+}
