@@ -336,8 +336,8 @@ public class GameController : MonoBehaviour
         mission.done = true;
 
         // One star lost per dead girl: 5 girls with 4 alive gives 2 stars. Losses of 3 or more
-        // give 0 or less, and starsSprites[stars - 1] then goes out of range.
-        mission.stars = 3 - (mission.girlsCount - girls.Count);
+        // still give 1 star, so starsSprites[stars - 1] stays in range.
+        mission.stars = Mathf.Clamp(3 - (mission.girlsCount - girls.Count), 1, 3);
 
         MissionManager.Save(mission);
 

@@ -42,6 +42,7 @@ public class MenuManager : MonoBehaviour {
     }
 
 	void Start () {
+		playerInfo.Score = PlayerPrefs.GetInt("Score", 0);
 
 		// The LoseAds flag takes precedence; an ADS count above 2 shows an ad only when that flag
 		// is not set.

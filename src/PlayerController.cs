@@ -297,6 +297,7 @@ public class PlayerController : MonoBehaviour
 		/// Пистолета первое в списке. Даем обойму, даем доступ к этому оружию
 		if (wc.weapons[0].bulletsMag < 1)
 			wc.weapons[0].bulletsMag++;
+		UpdMissionGUI();
 	}
 	/// <summary>
 	/// Включаем элементы GUI миссии
@@ -406,6 +407,9 @@ public class PlayerController : MonoBehaviour
 			UpdateWeaponGUI();
 			UpdateScore();
 			UpdateBombCount();
+			UpdateHealth();
+			UpdateHpCount();
+			UpdateMissionGUI();
 		}
 	}
 
