@@ -20,6 +20,7 @@ public static class Scenes
     {
         var g = new GameObject(name) { tag = tag };
         if (parent != null) g.transform.parent = parent.transform;
+        g.transform.localPosition = Vector3.zero;
         g.SetActive(active);
         return g;
     }
@@ -111,7 +112,11 @@ public static class Scenes
             menu.Buybtn[i] = Obj("BuyLocation" + (i + 1), menu.locationButtons[i]);
             menu.CloseImage[i] = Img("Lock" + (i + 1), menu.locationButtons[i]).gameObject;
         }
-        for (int i = 0; i < menu.lvlButtons.Length; i++) menu.lvlButtons[i] = Obj("Level" + (i + 1), levels);
+        for (int i = 0; i < menu.lvlButtons.Length; i++)
+        {
+            menu.lvlButtons[i] = Obj("Level" + (i + 1), levels);
+            menu.lvlButtons[i].Add<LevelLoader>();
+        }
     }
 
     // ---------------------------------------------------------------- game
@@ -279,7 +284,7 @@ public static class Scenes
         GameObject outfit = Obj("Outfit").At(10, 0, 10);
         Obj("Top", outfit).Add<SkinnedMeshRenderer>().material = new Material { name = "Red" };
         Obj("Hat", outfit, false);
-        GameObject model = Obj("Model");
+        GameObject model = Obj("Mannequin");
         Obj("Top", model).Add<SkinnedMeshRenderer>().material = new Material { name = "Plain" };
         Obj("Hat", model);
         MaterialChanger changer = Obj("Wardrobe").Add<MaterialChanger>();
@@ -293,7 +298,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++) spawnPoints[i] = Obj("SpawnPoint" + (i + 1)).At(-20 + 20 * i, 0, i == 1 ? 35 : 30).transform;
         Prefab("Girl").Add<GirlBot>();
         Prefab("Girl2").Add<GirlBot>();
-        GameObject[] alligators = { Alligator("Alligator", 50, 4), Alligator("Crocodile", 100, 3.5f), Alligator("Caiman", 150, 3) };
+        GameObject[] alligators = { Alligator("Alligator", 50, 5), Alligator("Crocodile", 100, 4.5f), Alligator("Caiman", 150, 4) };
         GameObject bot = Prefab("Bot", "bot");
         bot.Body(0.5f);
         bot.Add<Player>().isBot = true;

@@ -52,5 +52,15 @@ public abstract class Play : IDisposable
         Do("click Shop CloseShop", "click GameController CloseShop", "click GameController SetPause true");
     }
 
+    // What the weapons do to each alligator that comes, for the given seconds.
+    protected static void KillAlligators(int seconds)
+    {
+        for (int i = 0; i < seconds; i++)
+        {
+            foreach (AlligatorBot a in All<AlligatorBot>()) a.GetHit(1000);
+            Do("wait 1");
+        }
+    }
+
     protected static int Ads(string text) => text.Split('\n').Count(l => l.StartsWith("Ad shown"));
 }

@@ -1,0 +1,155 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The rules that the jobs rest on, through the same scenes.
+public class RuleTests : Play
+{
+    [Fact]
+    public void ArmorBlocksItsPercentWearsByAQuarterAndStopsWhenUsedUp()
+    {
+        Game();
+        CloseShop();
+        Me.armorValue = 20;
+        Do("click FPSController GetDamage 99");
+        Assert.Equal(500 - 80, Me.health);
+        Assert.Equal(100 - 24, Me.armorHealth);
+
+        Do("click FPSController GetDamage 400");
+        Assert.Equal(420 - 320, Me.health);
+        Assert.Equal(0, Me.armorHealth);
+        Assert.Equal(0, Me.armorValue);
+        Do("click FPSController GetDamage 50");
+        Assert.Equal(50, Me.health);
+    }
+
+    [Fact]
+    public void UpgradesAndBoostersNeedMoreMoneyThanThePriceWeaponsNeedAsMuch()
+    {
+        Game(100);
+        Do("click StatHealth BuyUp", "click BoostGranede BuyBoost");
+        Assert.Equal(0, Get<ShopStats>("StatHealth").slider.value);
+        Assert.Equal(0, Get<ShopBooster>("BoostGranede").count);
+        Assert.Equal(Get<ShopStats>("StatHealth").disableColor, Get<ShopStats>("StatHealth").btnBuyImage.color);
+
+        Do("click Shop GenWeaponList 0");
+        Pc.money = 300;
+        Do("click ShopItem(Clone)#1 Buy");
+        Assert.Equal(0, Pc.money);
+        Assert.True(Get<ShopWeaponItem>("ShopItem(Clone)#1").isbuy);
+
+        Pc.money = 10000;
+        for (int i = 0; i < 6; i++) Do("click StatSpeed BuyUp", "click Boostx2 BuyBoost");
+        Assert.Equal(5, Get<ShopStats>("StatSpeed").slider.value);
+        Assert.Equal("Max", Get<ShopStats>("StatSpeed").btnBuyText.text);
+        Assert.Equal(3, Get<ShopBooster>("Boostx2").count);
+        Assert.Equal("Max", Get<ShopBooster>("Boostx2").transform.Find("Cost").GetComponent<Text>().text);
+        Assert.Equal(10000 - (100 + 150 + 200 + 250 + 300) - (100 + 150 + 200), Pc.money);
+
+        CloseShop();
+        Assert.Equal(4, Me.speed);
+        Assert.Equal(6, Me.damageMulti);
+    }
+
+    [Fact]
+    public void AtMostTwoPicksAreTakenInClassOrderBeforeThePistol()
+    {
+        Game(10000);
+        Do("click Shop GenWeaponList 4", "click ShopItem(Clone) Buy", "click Shop GenWeaponList 2", "click ShopItem(Clone)#1 Buy");
+        ShopWeaponItem flamer = Get<ShopWeaponItem>("ShopItem(Clone)#2");
+        Assert.False(flamer.GetComponent<Button>().interactable);
+        Assert.False(flamer.btnWeapon.activeSelf);
+        Assert.Equal(new[] { "Uzi", "Sniper", "Pistol" }, All<ShopWeaponItem>().Where(s => s.name.StartsWith("Selected")).Select(s => s.Name.text));
+
+        Do("click Shop Clear");
+        Assert.True(flamer.GetComponent<Button>().interactable);
+        Do("click Shop GenWeaponList 3", "click ShopItem(Clone)#3 Buy", "click ShopItem(Clone)#1 Buy", "click Shop CloseShop");
+        Assert.Equal(new[] { "AK", "Launcher", "Pistol" }, Wc.weapons.Select(w => w.weaponName));
+        Assert.Equal(50, Wc.weapons[2].bulletsMag + 1);
+    }
+
+    [Fact]
+    public void BoughtWeaponsAndMagazinesAreSavedUnderTheKeysTheShopReadsBack()
+    {
+        Game(1000);
+        Do("click Shop GenWeaponList 3", "click ShopItem(Clone)#1 Buy", "click ShopItem(Clone)#1 Buy", "click ShopItem(Clone)#1 Buy");
+        Do("click GameController Replay");
+        Assert.Equal(1, PlayerPrefs.GetInt("Wbuy30"));
+        Assert.Equal(2, PlayerPrefs.GetInt("WBbuy30"));
+
+        Do("click Shop GenWeaponList 3");
+        ShopWeaponItem ak = Get<ShopWeaponItem>("ShopItem(Clone)#1");
+        Assert.True(ak.isbuy);
+        Assert.False(ak.isSelect);
+        Assert.Equal("60", ak.bulletText.text);
+    }
+
+    [Fact]
+    public void TheTutorShowsOnTwoMissionsThenPlayResumesAtOnce()
+    {
+        for (int mission = 0; mission < 3; mission++)
+        {
+            Game();
+            Do("click Shop CloseShop", "click GameController CloseShop");
+            Assert.Equal(mission < 2, GameController.Instance.tutor.activeSelf);
+            Assert.Equal(mission < 2 ? 0 : 1, Time.timeScale);
+        }
+    }
+
+    [Fact]
+    public void WinningAfterLosingThreeGirlsStillGivesOneStar()
+    {
+        Game();
+        CloseShop();
+        foreach (GirlBot girl in All<GirlBot>().Take(3)) girl.GetHit(1000);
+        KillAlligators(20);
+        Assert.True(GameController.Instance.ScreenWin.activeSelf);
+        Assert.Equal("Stars1", Get<Image>("Image").sprite.name);
+        Assert.Equal(1, PlayerPrefs.GetInt("MissionStars0"));
+        Assert.Equal("140", GameController.Instance.rewardText.text);
+    }
+
+    [Fact]
+    public void LevelStarsAreKeptOnlyWhenBetter()
+    {
+        Game();
+        GameManager manager = Get<GameManager>("GameManager");
+        foreach (int stars in new[] { 2, 1, 3, 9 })
+        {
+            manager.playerInfo.Star = stars;
+            Do("click GameManager Win");
+        }
+        Assert.Equal(3, PlayerPrefs.GetInt("lvl0"));
+        Assert.Equal("Star4", manager.screenWin.transform.Find("Image").GetComponent<Image>().sprite.name);
+    }
+
+    [Fact]
+    public void TheMenuShowsTheLossAdBeforeTheCountedOne()
+    {
+        PlayerPrefs.SetInt("LoseAds", 1);
+        PlayerPrefs.SetInt("ADS", 3);
+        Host.Start(0);
+        Assert.Equal(1, Ads(output.ToString()));
+        Assert.Equal(3, PlayerPrefs.GetInt("ADS"));
+
+        Host.Start(0);
+        Assert.Equal(2, Ads(output.ToString()));
+        Assert.Equal(0, PlayerPrefs.GetInt("ADS"));
+        Host.Start(0);
+        Assert.Equal(2, Ads(output.ToString()));
+    }
+
+    [Fact]
+    public void TheTimerPadsSecondsBelowTen()
+    {
+        Game();
+        Pc.missionFlag_Timer = true;
+        foreach (var (seconds, text) in new[] { (65.7f, "Time: 1:05"), (600f, "Time: 10:00"), (59f, "Time: 0:59") })
+        {
+            Pc.mission_Timer = seconds;
+            Do("wait 0.5");
+            Assert.Equal(text, Get<Text>("Time1").text);
+        }
+    }
+}
