@@ -107,9 +107,27 @@ public static class Host
             Type t = p?.ParameterType ?? typeof(string);
             if (t == typeof(GameObject)) value = Named(arg);
             else if (t == typeof(Material)) value = new Material { name = arg };
-            else value = Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
+            else if (!TryConvert(arg, t, out value))
+            {
+                Console.WriteLine(method + " takes " + t.Name + ", not " + arg);
+                return;
+            }
         }
         target.SendMessage(method, value);
+    }
+
+    static bool TryConvert(string arg, Type type, out object value)
+    {
+        try
+        {
+            value = Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+            return true;
+        }
+        catch (FormatException)
+        {
+            value = null;
+            return false;
+        }
     }
 
     // The move joystick held toward the object until the player is there or it is gone.

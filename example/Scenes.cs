@@ -133,7 +133,7 @@ public static class Scenes
         GameObject tutor = Obj("Tutor", canvas, false);
         Label("TutorText", tutor, "Guard the girls from the alligators!");
         tutor.Add<HideByTimer>().timer = 5;
-        Label("LoseText", lose, "All the girls are dead");
+        Label("LoseText", lose, "Mission failed");
         Label("RessurectText", revive, "Revive?");
         Image starsImage = Img("Image", win);
 

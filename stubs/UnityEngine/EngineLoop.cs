@@ -54,6 +54,7 @@ namespace UnityEngine
             Time.frameCount++;
             foreach (MonoBehaviour m in ActiveScripts().Where(m => !m.started))
             {
+                if (m.destroyed || !m.enabled || !m.gameObject.activeInHierarchy) continue;
                 m.started = true;
                 m.Call("Start");
             }
