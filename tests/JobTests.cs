@@ -327,10 +327,17 @@ public class JobTests : Play
         Player bot = All<BotController>()[0].GetComponent<Player>();
         Assert.Equal(6, Vector3.Distance(bot.transform.position, Me.transform.position), 3);
 
-        Do("spawn Plane", "wait 6");
-        PlainController plane = All<PlainController>()[0];
-        Assert.True(plane.isFire);
+        // Each plane fires once when near and hits 60% of the time.
+        for (int i = 0; i < 8 && Me.health == 500; i++)
+        {
+            Do("spawn Plane");
+            for (int frame = 0; frame < 120 && Me.health == 500; frame++) Do("wait 0.05");
+        }
+        Assert.InRange(Me.health, 500 - 19, 500 - 9);
+        Assert.True(Me.painHud.flash > 0);
+        PlainController plane = All<PlainController>().Last(p => p.isFire);
         Assert.True(plane.i > 1);
+        foreach (PlainController other in All<PlainController>().Where(p => p != plane)) Destroy(other.gameObject);
 
         Do("click Plane(Clone) spawn");
         Assert.Equal(3, All<BotController>().Length);

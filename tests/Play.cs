@@ -34,6 +34,7 @@ public abstract class Play : IDisposable
 
     protected static T Get<T>(string name) => Host.Named(name).GetComponent<T>();
     protected static GameObject Find(string name) => Host.Named(name);
+    protected static void Destroy(UnityEngine.Object o) => UnityEngine.Object.Destroy(o);
     protected static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
     protected static PlayerController Pc => PlayerController.Instance;
     protected static Player Me => PlayerController.Instance.player;

@@ -53,6 +53,39 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void TheMinigunSpinsTheFlameFlickersAndTheFlareMarksWhatIsHit()
+    {
+        Game(10000);
+        Do("click Shop GenWeaponList 3", "click ShopItem(Clone)#2 Buy", "click ShopItem(Clone)#2 Buy");
+        CloseShop();
+        Transform barrel = Wc.weapons[0].MiniGun_gun;
+        float angle = barrel.eulerAngles.y;
+        Do("click FPSController SetFire true", "wait 0.5");
+        Assert.NotEqual(angle, barrel.eulerAngles.y);
+
+        Game(10000);
+        Do("click Shop GenWeaponList 0", "click ShopItem(Clone)#2 Buy", "click ShopItem(Clone)#2 Buy");
+        Do("click Shop GenWeaponList 2", "click ShopItem(Clone)#2 Buy", "click ShopItem(Clone)#2 Buy");
+        CloseShop();
+        Do("spawn Bot");
+        All<BotController>()[0].transform.position = new Vector3(0, 0, 8);
+        Do("aim Bot(Clone)", "click FPSController SetFire true", "wait 0.1");
+        GameObject flare = Wc.fireFlare;
+        Assert.True(flare.activeSelf);
+        Assert.Equal(0.5f, Vector3.Distance(flare.transform.position, new Vector3(0, 0, 8)), 3);
+        Do("click FPSController SetFire false", "wait 1");
+        Assert.False(flare.activeSelf);
+
+        Weapon flamer = Wc.weapons[1];
+        Do("click FPSController ChangeWeaponTo 1", "click FPSController SetFire true");
+        bool flame = false;
+        for (int i = 0; i < 10; i++, Do("wait 0.05")) flame |= flamer.fireP.activeSelf;
+        Assert.True(flame);
+        Do("click FPSController SetFire false", "wait 0.3");
+        Assert.False(flamer.fireP.activeSelf);
+    }
+
+    [Fact]
     public void AtMostTwoPicksAreTakenInClassOrderBeforeThePistol()
     {
         Game(10000);
