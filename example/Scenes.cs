@@ -31,7 +31,7 @@ public static class Scenes
         return g;
     }
 
-    static T Add<T>(this GameObject g) where T : Component => g.AddComponent<T>();
+    static T Add<T>(this GameObject g) where T : Component, new() => g.AddComponent<T>();
 
     static Text Label(string name, GameObject parent, string text = "", bool active = true)
     {

@@ -41,13 +41,6 @@ namespace UnityEngine
             return g;
         }
 
-        // Runs frames for the given seconds of unscaled time.
-        public static void Run(float seconds, float frameTime = 0.05f)
-        {
-            for (float t = 0; t < seconds - frameTime / 2; t += frameTime)
-                Frame(frameTime);
-        }
-
         public static void Frame(float frameTime = 0.05f)
         {
             Time.unscaledDeltaTime = frameTime;

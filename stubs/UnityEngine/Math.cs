@@ -19,9 +19,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.Num + b.Num);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.Num - b.Num);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.Num);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.Num * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.Num * d);
 
         public static float Distance(Vector3 a, Vector3 b) => N.Vector3.Distance(a.Num, b.Num);
         internal static float Dot(Vector3 a, Vector3 b) => N.Vector3.Dot(a.Num, b.Num);

@@ -130,8 +130,6 @@ namespace UnityEngine
             transform = componentTypes.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             Attach(transform);
             EngineLoop.Register(this);
-            foreach (Type t in componentTypes.Where(t => t != typeof(RectTransform)))
-                AddComponent(t);
         }
 
         public bool activeSelf => active;
@@ -144,11 +142,9 @@ namespace UnityEngine
             components.Add(c);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component, new()
         {
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = new T();
             Attach(c);
             if (c is MonoBehaviour m && activeInHierarchy && !IsAsset && !EngineLoop.building) m.Wake();
             return c;

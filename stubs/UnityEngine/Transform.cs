@@ -27,7 +27,7 @@ namespace UnityEngine
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
 
         // Setting the parent keeps the world position and rotation.
