@@ -408,6 +408,10 @@ public class JobTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("lvl2"));
         Assert.Equal("Star3", manager.screenWin.transform.Find("Image").GetComponent<Image>().sprite.name);
 
+        Do("click GameManager Lose");
+        Assert.True(manager.screenLose.activeSelf);
+        Assert.False(manager.screenGame.activeSelf);
+
         Do("click GameManager LoadMenulLevel");
         Assert.Equal(1, PlayerPrefs.GetInt("param_level"));
         Assert.Equal(2, PlayerPrefs.GetInt("LevelEnded"));
