@@ -79,24 +79,28 @@ namespace UnityEngine
         static List<MonoBehaviour> ActiveScripts() => Live().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled && m.awoken).ToList();
 
-        // Unloads the scene: its scripts get OnDisable and OnDestroy, then every object is gone.
+        // Unloads the scene.
         public static void Reset()
         {
-            List<GameObject> all = objects.Where(g => !g.destroyed).ToList();
-            List<MonoBehaviour> scripts = all.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.awoken).ToList();
-            foreach (MonoBehaviour m in scripts.Where(m => m.enabled && m.gameObject.activeInHierarchy)) m.Call("OnDisable");
-            foreach (MonoBehaviour m in scripts) m.Call("OnDestroy");
-            foreach (GameObject g in all) MarkDestroyed(g);
+            TearDown(objects.Where(g => !g.destroyed).ToList());
             objects.Clear();
             routines.Clear();
             destroys.Clear();
             touching.Clear();
         }
 
-        static void MarkDestroyed(GameObject g)
+        // The objects' scripts get OnDisable and OnDestroy, then every object is gone.
+        static void TearDown(List<GameObject> gone)
         {
-            g.destroyed = true;
-            foreach (Component c in g.components) c.destroyed = true;
+            List<MonoBehaviour> scripts = gone.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.awoken).ToList();
+            foreach (MonoBehaviour m in scripts.Where(m => m.enabled && m.gameObject.activeInHierarchy)) m.Call("OnDisable");
+            foreach (MonoBehaviour m in scripts) m.Call("OnDestroy");
+            foreach (GameObject g in gone)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+                objects.Remove(g);
+            }
         }
 
         internal static void Destroy(Object target, float delay)
@@ -109,16 +113,8 @@ namespace UnityEngine
             if (target == null) return;
             if (target is GameObject g)
             {
-                List<GameObject> tree = g.Tree().ToList();
-                List<MonoBehaviour> scripts = tree.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => m.awoken).ToList();
-                foreach (MonoBehaviour m in scripts.Where(m => m.enabled && m.gameObject.activeInHierarchy)) m.Call("OnDisable");
-                foreach (MonoBehaviour m in scripts) m.Call("OnDestroy");
+                TearDown(g.Tree().ToList());
                 g.transform.parentTransform?.children.Remove(g.transform);
-                foreach (GameObject o in tree)
-                {
-                    MarkDestroyed(o);
-                    objects.Remove(o);
-                }
             }
             else if (target is Component c)
             {
