@@ -70,10 +70,15 @@ namespace UnityEngine
                 building = true;
                 try { scenes[index].build(); }
                 finally { building = false; }
-                foreach (GameObject g in objects.ToList())
-                    if (!g.destroyed && !g.IsAsset && g.activeInHierarchy)
-                        foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList()) m.Wake();
+                WakeAll(objects.ToList());
             }
+        }
+
+        // Awake and OnEnable for the scripts of the active objects among these.
+        static void WakeAll(List<GameObject> woken)
+        {
+            foreach (GameObject g in woken.Where(g => !g.destroyed && !g.IsAsset && g.activeInHierarchy))
+                foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList()) m.Wake();
         }
 
         static List<MonoBehaviour> ActiveScripts() => Live().Where(g => g.activeInHierarchy)
@@ -146,9 +151,7 @@ namespace UnityEngine
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
             List<GameObject> tree = root.Tree().ToList();
             objects.AddRange(tree);
-            if (!building)
-                foreach (GameObject g in tree.Where(g => g.activeInHierarchy))
-                    foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList()) m.Wake();
+            if (!building) WakeAll(tree);
             return original is GameObject ? (T)(Object)root : (T)map[original];
         }
 
