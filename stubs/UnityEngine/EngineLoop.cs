@@ -134,13 +134,7 @@ namespace UnityEngine
         // original are pointed at the copies. The copy wakes at once.
         internal static T Copy<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object plain = original.CloneObject();
-                plain.name = original.name + "(Clone)";
-                return (T)plain;
-            }
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = source.CopyTree(map);
             foreach (Component c in map.Values.OfType<Component>()) Repoint(c, map);

@@ -46,7 +46,7 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
+        public string tag => owner.tag;
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
