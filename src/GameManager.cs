@@ -64,15 +64,15 @@ public class GameManager : MonoBehaviour
 
   public void LoadMenu()
   {
-    // The two menu loads differ only in the param_level value stored.
-    PlayerPrefs.SetInt("param_level",0);
+    // The two menu loads differ only in the "levels" value stored, which MenuManager reads.
+    PlayerPrefs.SetInt("levels",0);
     SavePlayerData();
     Time.timeScale = 1f;
     Application.LoadLevel("menu");
   }
   public void LoadMenulLevel()
   {
-    PlayerPrefs.SetInt("param_level",1);
+    PlayerPrefs.SetInt("levels",1);
     SavePlayerData();
     Time.timeScale = 1f;
     Application.LoadLevel("menu");
@@ -124,6 +124,7 @@ public class GameManager : MonoBehaviour
 
   void SavePlayerData()
   {
+    playerInfo.Score = PlayerController.Instance.money;
     PlayerPrefs.SetInt("LevelCurrent", playerInfo.LevelCurrent);
     PlayerPrefs.SetInt("LevelEnded", playerInfo.LevelEnded);
     PlayerPrefs.SetInt("Score", playerInfo.Score);

@@ -393,7 +393,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void GameManagerKeepsStateStarsAndPlayerDataAcrossScenes()
+    public void GameManagerKeepsStateStarsAndTheMoneyEarnedAcrossScenes()
     {
         Game();
         GameManager manager = Get<GameManager>("GameManager");
@@ -403,7 +403,6 @@ public class JobTests : Play
 
         manager.playerInfo.LevelCurrent = 2;
         manager.playerInfo.Star = 2;
-        manager.playerInfo.Score = Pc.money = 300;
         Do("click GameManager Win");
         Assert.Equal(2, PlayerPrefs.GetInt("lvl2"));
         Assert.Equal("Star3", manager.screenWin.transform.Find("Image").GetComponent<Image>().sprite.name);
@@ -412,41 +411,39 @@ public class JobTests : Play
         Assert.True(manager.screenLose.activeSelf);
         Assert.False(manager.screenGame.activeSelf);
 
-        Do("click GameManager LoadMenulLevel");
-        Assert.Equal(1, PlayerPrefs.GetInt("param_level"));
+        Do("click Shop GiveMeMoney", "click GameManager LevelRestart");
+        Assert.Equal("500", Get<Text>("Score1").text);
+        Assert.Equal(2, Get<GameManager>("GameManager").playerInfo.LevelCurrent);
+
+        Do("click Shop GiveMeMoney", "click GameManager LoadMenu");
+        Assert.Equal("1000", Get<Text>("ScoreText").text);
         Assert.Equal(2, PlayerPrefs.GetInt("LevelEnded"));
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal("300", Get<Text>("ScoreText").text);
-
-        Do("click Play LoadLevel 1", "click GameManager LevelRestart");
-        Assert.Equal(2, Get<GameManager>("GameManager").playerInfo.LevelCurrent);
-        Do("click GameManager LoadMenu");
-        Assert.Equal(0, PlayerPrefs.GetInt("param_level"));
-        Assert.NotNull(Find("MenuManager"));
     }
 
     [Fact]
-    public void TheMenuShowsAdsMoneyLocationsAndLevelsThenLoadsTheGame()
+    public void TheMenuShowsAdsLocationsAndTheLevelMenuOnceThenLoadsTheGame()
     {
         PlayerPrefs.SetInt("LoseAds", 1);
-        PlayerPrefs.SetInt("Score", 700);
         PlayerPrefs.SetInt("LocationHave1", 1);
-        PlayerPrefs.SetInt("levels", 1);
-        Host.Start(0);
+        Game();
+        Do("click GameManager LoadMenulLevel");
 
         Assert.Equal(1, Ads(output.ToString()));
         Assert.Equal(0, PlayerPrefs.GetInt("LoseAds"));
         MenuManager menu = Get<MenuManager>("MenuManager");
-        Assert.Equal("700", menu.ScoreText.text);
         Assert.True(menu.Buybtn[0].activeSelf);
         Assert.False(menu.Buybtn[1].activeSelf || menu.CloseImage[1].activeSelf);
         Assert.True(menu.LevelMenu.gameObject.activeSelf);
         Assert.False(menu.MainMenu.gameObject.activeSelf);
-        Assert.Equal(0, PlayerPrefs.GetInt("levels"));
 
         Do("click MenuManager OpenGameURL http://menu.example", "click Level1 LoadLevel 1");
         Assert.Contains("Open URL: http://menu.example", output.ToString());
         Assert.NotNull(GameController.Instance);
+
+        Do("click GameManager LoadMenu");
+        Assert.True(Get<MenuManager>("MenuManager").MainMenu.gameObject.activeSelf);
+        Assert.Null(Find("LevelMenu"));
     }
 
     [Fact]
