@@ -160,7 +160,7 @@ public static class Scenes
         WGranade grenade = Grenade("Grenade", false, explosion, explosionSound);
         WGranade rocket = Grenade("Rocket", true, explosion, explosionSound);
         Transform beam = Prefab("SniperBeam").transform;
-        beam.gameObject.Add<HideByTimer>().timer = 0.5f;
+        beam.gameObject.Add<HideByTimer>().timer = 1;
         Transform muzzle = Prefab("SniperMuzzle").transform;
         Transform impact = Prefab("SniperImpact").transform;
 
@@ -363,7 +363,7 @@ public static class Scenes
             slot.imageWeapon = Img("Image", slot.gameObject);
             slot.bulletText = Label("Bullets", slot.gameObject);
             slot.btnBullet = Obj("BulletButton", slot.gameObject);
-            slot.Name = Label("Name", slot.gameObject);
+            slot.Name = Label("Name", slot.btnBullet);
             shop.selectedWeapon[i] = slot;
         }
 

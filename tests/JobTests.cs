@@ -155,7 +155,7 @@ public class JobTests : Play
             targets[i].transform.position = new Vector3(2 * i, 0, 13);
         }
 
-        Do("click FPSController Throwbomb", "click FPSController Throwbomb", "wait 2.5");
+        Do("click FPSController Throwbomb", "click FPSController Throwbomb", "wait 1.5");
         Assert.Equal(0, Pc.bCount);
         Vector3 blast = Find("Explosion(Clone)").transform.position;
         Assert.All(targets, a => Assert.Equal(1000 - (int)((6 - Vector3.Distance(blast, a.transform.position)) * 20), a.health));
@@ -168,7 +168,7 @@ public class JobTests : Play
         Do("aim Bot(Clone)", "click FPSController SetFire true", "wait 0.2", "click FPSController SetFire false");
         Assert.All(bots, b => Assert.True(b.health < 100));
 
-        Do("click FPSController ChangeWeaponTo 1", "click FPSController SetFire true", "wait 0.2");
+        Do("click FPSController ChangeWeaponTo 1", "click FPSController SetFire true");
         Assert.NotNull(Find("SniperBeam(Clone)"));
     }
 
@@ -463,12 +463,12 @@ public class JobTests : Play
         Do("click Wardrobe ChandeMaterial Gold");
         Assert.Equal("Gold", Get<MaterialChanger>("Wardrobe").meshObj.material.name);
 
-        CloseShop();
         AudioSource sound = Get<AudioSource>("RandomSound");
         Assert.False(sound.isPlaying);
         Transform pack = Find("HealthPack").transform;
         Vector3 position = pack.position;
         float turn = pack.eulerAngles.y;
+        CloseShop();
         Do("wait 1.1");
         Assert.True(sound.isPlaying);
         Assert.Contains(sound.clip, Get<RandomSound>("RandomSound").sounds);

@@ -78,7 +78,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(int sceneBuildIndex) => EngineLoop.pendingScene = sceneBuildIndex;
-        public static void LoadScene(string sceneName) => EngineLoop.pendingScene = EngineLoop.SceneIndex(sceneName);
+        public static void LoadScene(int sceneBuildIndex) => EngineLoop.LoadScene(sceneBuildIndex, sceneBuildIndex);
+        public static void LoadScene(string sceneName) => EngineLoop.LoadScene(EngineLoop.SceneIndex(sceneName), sceneName);
     }
 }

@@ -26,13 +26,21 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         internal static bool building;
-        internal static int? pendingScene;
+        static int? pendingScene;
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && !g.IsAsset);
         internal static void Register(GameObject g) => objects.Add(g);
 
         public static void RegisterScene(int index, string name, Action build) => scenes[index] = (name, build);
-        internal static int SceneIndex(string name) => scenes.First(s => s.Value.name == name).Key;
+
+        // A scene that is not registered is not loaded: an error is logged and play stays where it is.
+        internal static void LoadScene(int index, object asked)
+        {
+            if (scenes.ContainsKey(index)) pendingScene = index;
+            else Debug.LogError("Scene " + asked + " couldn't be loaded because it has not been added to the build settings");
+        }
+
+        internal static int SceneIndex(string name) => scenes.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
 
         // A prefab is an asset: it is not part of the scene until a copy is instantiated.
         public static GameObject MakePrefab(GameObject g)
