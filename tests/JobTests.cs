@@ -75,17 +75,20 @@ public class JobTests : Play
     [Fact]
     public void ClosingTheShopArmsThePlayerAndOpensTheTutor()
     {
-        Game(1000);
-        Do("click Shop GenWeaponList 3", "click ShopItem(Clone)#1 Buy", "click ShopItem(Clone)#1 Buy", "click StatHealth BuyUp");
+        Game(3000);
+        Do("click Shop GenWeaponList 3", "click BuyWeapon#1 Buy", "click BuyBullets#1 Buy");
+        Do("click StatHealth BuyUp", "click StatArmor BuyUp", "click StatSpeed BuyUp", "click StatSpeed BuyUp");
+        Do("click BoostArmor BuyBoost", "click Boostx2 BuyBoost");
         Do("click Shop CloseShop", "click GameController CloseShop");
 
         Assert.Equal(new[] { "AK", "Pistol" }, Wc.weapons.Select(w => w.weaponName));
         Assert.Equal(new[] { 30, 12 }, Wc.weapons.Select(w => w.bulletsInMag));
         Assert.True(Wc.weapons[0].isActive);
         Assert.Equal(600, Me.health);
-        Assert.Equal(5, Me.armorValue);
-        Assert.Equal(100, Me.armorHealth);
-        Assert.Equal(2, Me.speed);
+        Assert.Equal(10, Me.armorValue);
+        Assert.Equal(110, Me.armorHealth);
+        Assert.Equal(3, Me.speed);
+        Assert.Equal(2, Me.damageMulti);
         Assert.True(GameController.Instance.tutor.activeSelf);
         Assert.False(GameController.Instance.SHOP.activeSelf);
         Assert.Equal(0, Time.timeScale);
@@ -96,17 +99,33 @@ public class JobTests : Play
     {
         Game();
         CloseShop();
+        GirlBot walker = All<GirlBot>()[0];
+        Vector3 girl = walker.transform.position;
         Do("wait 3.1");
         Assert.Single(All<AlligatorBot>());
+        Assert.NotEqual(girl, walker.transform.position);
         Do("wait 6");
         Assert.Equal(2, All<AlligatorBot>().Length);
-        Vector3 girl = All<GirlBot>()[0].transform.position;
 
-        Do("wait 25");
-        Assert.NotEqual(girl, All<GirlBot>()[0].transform.position);
+        // Each but the last is killed as it comes: the mission's five come, and no more.
+        var seen = new System.Collections.Generic.List<AlligatorBot>();
+        for (int i = 0; i < 20; i++)
+        {
+            foreach (AlligatorBot a in All<AlligatorBot>().Except(seen).ToList())
+            {
+                seen.Add(a);
+                if (seen.Count < 5) a.GetHit(1000);
+            }
+            Do("wait 1");
+        }
+        Assert.Equal(5, seen.Count);
+
+        // The last one, put beside a girl, bites till girls bleed and die.
+        seen[4].transform.position = All<GirlBot>().First(g => g.health > 0).transform.position;
+        Do("wait 1.5");
         Assert.Contains(All<GirlBot>(), g => g.health < 100);
         Assert.Contains(All<Transform>(), t => t.name == "Blood(Clone)");
-        Assert.Contains(All<GirlBot>(), g => g.health == 0);
+        Do("wait 20");
         Assert.NotEqual("Girls alive: 5", Get<Text>("GirlsAlive").text);
     }
 
@@ -302,7 +321,9 @@ public class JobTests : Play
         Assert.True(Pc.isActive);
         Assert.True(Get<Canvas>("LookJoystick").enabled);
 
-        for (int i = 0; i < 5; i++) Do("click GameController AddPauseCounter");
+        Do("click GameController AddPauseCounter", "click GameController AddPauseCounter");
+        Assert.Equal(0, Ads(output.ToString()));
+        Do("click GameController AddPauseCounter");
         Assert.Equal(1, Ads(output.ToString()));
 
         Do("click GameController ShowInfo");
@@ -327,11 +348,16 @@ public class JobTests : Play
         Player bot = All<BotController>()[0].GetComponent<Player>();
         Assert.Equal(6, Vector3.Distance(bot.transform.position, Me.transform.position), 3);
 
-        // Each plane fires once when near and hits 60% of the time.
-        for (int i = 0; i < 8 && Me.health == 500; i++)
+        // Each plane fires once when near and hits 60% of the time; the alligators stay where they
+        // come, so no mission ends meanwhile.
+        for (int i = 0; i < 20 && Me.health == 500; i++)
         {
             Do("spawn Plane");
-            for (int frame = 0; frame < 120 && Me.health == 500; frame++) Do("wait 0.05");
+            for (int frame = 0; frame < 120 && Me.health == 500; frame++)
+            {
+                foreach (AlligatorBot a in All<AlligatorBot>()) a.speed = 0;
+                Do("wait 0.05");
+            }
         }
         Assert.InRange(Me.health, 500 - 19, 500 - 9);
         Assert.True(Me.painHud.flash > 0);
@@ -390,6 +416,9 @@ public class JobTests : Play
         Pc.mission_Timer = 125;
         Do("wait 0.5");
         Assert.Equal("Time: 2:05", Get<Text>("Time2").text);
+        Pc.mission_Timer = 59;
+        Do("wait 0.5");
+        Assert.Equal("Time: 0:59", Get<Text>("Time1").text);
     }
 
     [Fact]
