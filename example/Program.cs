@@ -2,6 +2,7 @@
 // frames and plays the player's part through typed commands.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -114,7 +115,7 @@ public static class Host
                 Console.WriteLine(Label(target) + " is not interactable");
                 return;
             }
-            if (target.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(x => x.Name == method))) break;
+            if (Methods(target, method).Any()) break;
         }
         if (target == null)
         {
@@ -124,10 +125,7 @@ public static class Host
         object value = null;
         if (arg != null)
         {
-            ParameterInfo p = target.GetComponents<MonoBehaviour>()
-                .Select(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1))
-                .FirstOrDefault(x => x != null)?.GetParameters()[0];
+            ParameterInfo p = Methods(target, method).FirstOrDefault(x => x.GetParameters().Length == 1)?.GetParameters()[0];
             Type t = p?.ParameterType ?? typeof(string);
             if (t == typeof(GameObject))
             {
@@ -146,6 +144,11 @@ public static class Host
         }
         target.SendMessage(method, value);
     }
+
+    // The methods of that name on the object's scripts.
+    static IEnumerable<MethodInfo> Methods(GameObject g, string method) =>
+        g.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(x => x.Name == method);
 
     static bool TryConvert(string arg, Type type, out object value)
     {
