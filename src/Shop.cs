@@ -165,6 +165,7 @@ public class Shop : MonoBehaviour
                 {
                     selectedWeapon[i].imageWeapon.color=new Color(0,0,0,0);
                     selectedWeapon[i].bulletText.text = string.Empty;
+                    selectedWeapon[i].Name.text = string.Empty;
                     selectedWeapon[i].btnBullet.SetActive(false);
                 }
             }

@@ -148,6 +148,7 @@ public class Weapon : MonoBehaviour {
         if (bulletsMag > 0) {
             bulletsMag--;
             canFire = true;
+            recharging = false;
             // Rounds left in the mag are discarded, not added back.
             bulletsInMag = bulletsMagSize;
             Debug.LogError("Recharged!!!");
@@ -248,9 +249,9 @@ public class Weapon : MonoBehaviour {
                 z = Random.Range(-1f, 1f) * OFFSET; 
                 Vector3 offset = new Vector3(x, y, z);
 
-                // The ray starts a quarter unit ahead of the weapon and reaches 100 units; range
-                // is not used in this mode.
-                Ray ray = new Ray(transform.position + transform.forward * 0.25f, transform.forward);
+                // The ray starts a quarter unit ahead of the weapon, shifted by up to OFFSET on each
+                // axis, and reaches 100 units; range is not used in this mode.
+                Ray ray = new Ray(transform.position + transform.forward * 0.25f + offset, transform.forward);
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit, 100)) {
                     Debug.DrawLine(ray.origin, hit.point, new Color(1, 0, 0), 2);
@@ -325,6 +326,9 @@ public class Weapon : MonoBehaviour {
                         if (h[i].collider.tag == "bot") {
                             h[i].transform.GetComponent<Player>().GetDamage(Random.Range(energy / 2, energy * PlayerController.Instance.player.damageMulti));
                         Instantiate(wp.blood, h[i].point, Quaternion.identity);
+                        } else if (h[i].collider.tag == "Enemy") {
+                            h[i].collider.GetComponent<AlligatorBot>().GetHit(damage);
+                            Destroy(Instantiate(wp.blood, h[i].point, Quaternion.identity), 3);
                         } else if (isFlare) {
                             flareTime = 10;
                             if (!wp.fireFlare.activeSelf) {

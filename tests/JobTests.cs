@@ -152,9 +152,15 @@ public class JobTests : Play
         Do("click FPSController SetFire true", "wait 1.5", "click FPSController SetFire false");
         Assert.Equal(47, pistol.bulletsMag);
 
-        pistol.bulletsInMag = pistol.bulletsMag = 0;
-        Do("wait 0.5");
+        // The last round with no spare mag: out of ammo, reloading till a mag comes and is loaded.
+        pistol.bulletsInMag = 1;
+        pistol.bulletsMag = 0;
+        Do("click FPSController SetFire true", "wait 1.5", "click FPSController SetFire false");
         Assert.True(Pc.Ammoout.activeSelf);
+        Assert.True(pistol.recharging);
+        pistol.bulletsMag = 1;
+        Do("click FPSController ReloadCurrentWeapon");
+        Assert.False(pistol.recharging);
     }
 
     [Fact]
@@ -186,6 +192,10 @@ public class JobTests : Play
         bots[1].transform.position = new Vector3(0.5f, 0, 10);
         Do("aim Bot(Clone)", "click FPSController SetFire true", "wait 0.2", "click FPSController SetFire false");
         Assert.All(bots, b => Assert.True(b.health < 100));
+        for (int i = 0; i < 2; i++) targets[i].transform.position = bots[i].transform.position;
+        float[] before = targets.Select(a => a.health).ToArray();
+        Do("wait 1", "aim Bot(Clone)", "click FPSController SetFire true", "wait 0.2", "click FPSController SetFire false");
+        Assert.Equal(before.Select(h => h - 40), targets.Select(a => a.health));
 
         Do("click FPSController ChangeWeaponTo 1", "click FPSController SetFire true");
         Assert.NotNull(Find("SniperBeam(Clone)"));
