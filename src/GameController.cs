@@ -323,7 +323,7 @@ public class GameController : MonoBehaviour
             // When the cap is full, the loop just waits another 3 seconds before trying again.
             if(alligators.Count < mission.animalsMaxOnScene)
             {
-                GameObject go = (GameObject)Instantiate(alligatorPrefabs[Random.Range(range0, range1)], spawnPoints[Random.Range(0, spawnPoints.Length)].position, Quaternion.identity);
+                GameObject go = Instantiate(alligatorPrefabs[Random.Range(range0, range1)], spawnPoints[Random.Range(0, spawnPoints.Length)].position, Quaternion.identity);
                 go.GetComponent<AlligatorBot>().girls = girls;
                 alligators.Add(go.transform);
                 sum++;

@@ -321,14 +321,14 @@ public class Shop : MonoBehaviour
         public void SetBooster()
         {
             // Adds to the 100 that SetStats sets, so 20 armor boosters give a max armor of 120.
-            PlayerController.Instance.player.maxArmorHealth += (int)GetBooster("Armor").count;
+            PlayerController.Instance.player.maxArmorHealth += GetBooster("Armor").count;
             PlayerController.Instance.player.armorHealth = PlayerController.Instance.player.maxArmorHealth;
             
-            PlayerController.Instance.bCount+=(int)GetBooster("Granede").count;
+            PlayerController.Instance.bCount+=GetBooster("Granede").count;
             // The multiplier is 2 × booster count: 1 gives 2, 3 gives 6, and 0 gives 0, which is
             // then reset to 1 below.
             PlayerController.Instance.player.damageMulti = 1;
-            PlayerController.Instance.player.damageMulti *= 2 * (int)GetBooster("x2").count;
+            PlayerController.Instance.player.damageMulti *= 2 * GetBooster("x2").count;
             if(PlayerController.Instance.player.damageMulti==0){
                 PlayerController.Instance.player.damageMulti = 1;
             }

@@ -302,7 +302,7 @@ public class Weapon : MonoBehaviour {
                 Ray ray = new Ray(transform.position + transform.forward * 0.25f + offset, transform.forward);
                 // Every collider the sphere of radius sweeps within range is returned, so one shot
                 // can damage several targets.
-                RaycastHit[] h = Physics.SphereCastAll(ray.origin, (float)radius, transform.forward, range);
+                RaycastHit[] h = Physics.SphereCastAll(ray.origin, radius, transform.forward, range);
 
                 for (int i = 0; i < h.Length; i++) {
                     if (isBot) {
@@ -343,7 +343,7 @@ public class Weapon : MonoBehaviour {
 
         case WeaponFireType.grenede: {
                 Debug.Log("granade");
-                GameObject g = (GameObject)Instantiate(bulletPrefab, transform.position + transform.forward * 3, transform.rotation);
+                GameObject g = Instantiate(bulletPrefab, transform.position + transform.forward * 3, transform.rotation);
                 // The upward push is 0.5 times weaponGranade_forceH, added to the forward force.
                 g.GetComponent<Rigidbody>().AddForce((transform.forward * weaponGranade_force) + new Vector3(0, 0.5f, 0) * weaponGranade_forceH);
 
