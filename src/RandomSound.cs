@@ -15,10 +15,9 @@ public class RandomSound : MonoBehaviour {
 	/// Играет случайный звук из списка
 	/// </summary>
 	IEnumerator Play(){
-		int dl = sounds.Length;
 		// The int overload excludes the upper bound, so r is a valid index. An empty array makes
 		// the indexing throw.
-		int r = Random.Range (0, dl);
+		int r = Random.Range (0, sounds.Length);
 		snd.clip = sounds [r];
 
 		// The clip is picked at once, but playback starts one second later.

@@ -258,8 +258,7 @@ public class Shop : MonoBehaviour
             {
                 // Booster slot i reads "booster"+i. The only one of these keys written here is
                 // "booster1", which SaveAmmo fills from PlayerController.bCount.
-                int temp = PlayerPrefs.GetInt("booster" + i, 0);
-                shopBoosters[i].count = temp;
+                shopBoosters[i].count = PlayerPrefs.GetInt("booster" + i, 0);
                 shopBoosters[i].Init();
             }
         }
@@ -503,10 +502,8 @@ public class Shop : MonoBehaviour
             {
                 for (int j = 0; j < weaponStats[i].isbuy.Length; j++)
                 {
-                    int save = Convert.ToInt32(weaponStats[i].isbuy[j]);
-                    PlayerPrefs.SetInt("Wbuy"+i+j, save);
-                    save = weaponStats[i].weapons[j].bulletsMag;
-                    PlayerPrefs.SetInt("WBbuy"+i+j, save);
+                    PlayerPrefs.SetInt("Wbuy"+i+j, Convert.ToInt32(weaponStats[i].isbuy[j]));
+                    PlayerPrefs.SetInt("WBbuy"+i+j, weaponStats[i].weapons[j].bulletsMag);
                 }
             }
             PlayerPrefs.SetInt("booster1",PlayerController.Instance.bCount);
