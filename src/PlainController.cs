@@ -27,8 +27,8 @@ public class PlainController : MonoBehaviour
 	void Start ()
     {
 
-        GameObject[] wpbj = GameObject.FindGameObjectsWithTag("PlainPath");
-        pathParent = wpbj[Random.Range(0, wpbj.Length)];
+        GameObject[] paths = GameObject.FindGameObjectsWithTag("PlainPath");
+        pathParent = paths[Random.Range(0, paths.Length)];
         // GetComponentsInChildren includes the parent's own Transform at index 0, so the path
         // starts at i = 1.
         wp = pathParent.GetComponentsInChildren<Transform>();
@@ -53,11 +53,11 @@ public class PlainController : MonoBehaviour
     
     }
 
-    public void ArtTo(Vector3 _v)
+    public void ArtTo(Vector3 target)
     {
 
 
-        weapon.transform.LookAt(_v);
+        weapon.transform.LookAt(target);
         // Keeps pitch and yaw only, so the weapon never rolls.
         float x = weapon.transform.rotation.eulerAngles.x;
         float y = weapon.transform.rotation.eulerAngles.y;

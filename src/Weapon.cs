@@ -47,13 +47,13 @@ public class Weapon : MonoBehaviour {
     public bool isMiniGun;
     public Transform MiniGun_gun;
     public float MiniGun_speed;
-    float _minigunA;
+    float minigunSpin;
     //-------------------------огнемет
 
     public bool fireBall;
     public GameObject fireP;
-    float _ft_max = .1f;
-    float _ft_s;
+    float flameTime = .1f;
+    float flameTimeLeft;
     //-------------------------огнемет
     //-------------------------snipe
     [Header("SniperBeaM")]
@@ -95,7 +95,7 @@ public class Weapon : MonoBehaviour {
             canFire = false;
 
             if (fireBall) {
-                _ft_s = _ft_max;
+                flameTimeLeft = flameTime;
                 fireP.transform.Rotate(0, 0, Random.Range(0, 180));
                 fireP.SetActive(true);
             }
@@ -127,9 +127,9 @@ public class Weapon : MonoBehaviour {
     void Sniper() {
         // Random.onUnitSphere used as Euler angles tilts each axis by at most one degree, giving a
         // slight beam spread.
-        Quaternion _rotat = Quaternion.Euler(Random.onUnitSphere);
+        Quaternion spread = Quaternion.Euler(Random.onUnitSphere);
         F3DPool.instance.SpawnOwn(sniperMuzzle, transform.position, transform.rotation, transform, this);
-        F3DPool.instance.SpawnOwn(sniperBeam, transform.position, _rotat * transform.rotation, null, this);
+        F3DPool.instance.SpawnOwn(sniperBeam, transform.position, spread * transform.rotation, null, this);
     }
     public void SniperImpact(Vector3 pos) {
         F3DPool.instance.SpawnOwn(sniperImpact, pos, Quaternion.identity, null, this);
@@ -200,17 +200,17 @@ public class Weapon : MonoBehaviour {
             if (isMiniGun) { 
                 // Spin decays 1.5% per frame and is capped at MiniGun_speed. Each shot adds 1.75,
                 // so sustained fire spins the barrel up.
-                _minigunA *= .985f;
-                if(_minigunA > MiniGun_speed)
-                    _minigunA = MiniGun_speed;
+                minigunSpin *= .985f;
+                if(minigunSpin > MiniGun_speed)
+                    minigunSpin = MiniGun_speed;
 
-                MiniGun_gun.Rotate(0, _minigunA, 0);
+                MiniGun_gun.Rotate(0, minigunSpin, 0);
             }
 
-            // The flame effect stays on for _ft_max (0.1 s of game time) after each shot.
-            if (fireBall && _ft_s > 0) {
-                _ft_s -= Time.deltaTime;
-                if (_ft_s <= 0) {
+            // The flame effect stays on for flameTime (0.1 s of game time) after each shot.
+            if (fireBall && flameTimeLeft > 0) {
+                flameTimeLeft -= Time.deltaTime;
+                if (flameTimeLeft <= 0) {
                     fireP.SetActive(false);
                 }
             }
@@ -240,7 +240,7 @@ public class Weapon : MonoBehaviour {
                 //sniper
 
                 if (isMiniGun) {
-                    _minigunA += 1.75f;
+                    minigunSpin += 1.75f;
                 }
 
                 float x, y, z;
@@ -290,7 +290,7 @@ public class Weapon : MonoBehaviour {
         case WeaponFireType.shotgun: {
 
                 if (isMiniGun) {
-                    _minigunA += 1.75f;
+                    minigunSpin += 1.75f;
                 }
                 float x, y, z;
                 x = Random.Range(-1f, 1f) * OFFSET;
@@ -302,12 +302,12 @@ public class Weapon : MonoBehaviour {
                 Ray ray = new Ray(transform.position + transform.forward * 0.25f + offset, transform.forward);
                 // Every collider the sphere of radius sweeps within range is returned, so one shot
                 // can damage several targets.
-                RaycastHit[] h = Physics.SphereCastAll(ray.origin, radius, transform.forward, range);
+                RaycastHit[] hits = Physics.SphereCastAll(ray.origin, radius, transform.forward, range);
 
-                for (int i = 0; i < h.Length; i++) {
+                for (int i = 0; i < hits.Length; i++) {
                     if (isBot) {
-                        if (h[i].collider.tag == "Player") {
-                            PlayerController p = h[i].transform.GetComponent<PlayerController>();
+                        if (hits[i].collider.tag == "Player") {
+                            PlayerController p = hits[i].transform.GetComponent<PlayerController>();
                             p.player.GetDamage(Random.Range(energy / 2, energy), transform);
                             // Blinks when health sits just above a multiple of hpPercentAmount.
                             // With band 20 and energy 10, health 43 gives 3, below 5, so it
@@ -320,21 +320,21 @@ public class Weapon : MonoBehaviour {
                             if (!wp.fireFlare.activeSelf) {
                                 wp.fireFlare.SetActive(true);
                             }
-                            wp.fireFlare.transform.position = h[i].point;
+                            wp.fireFlare.transform.position = hits[i].point;
                         }
                     } else {
-                        if (h[i].collider.tag == "bot") {
-                            h[i].transform.GetComponent<Player>().GetDamage(Random.Range(energy / 2, energy * PlayerController.Instance.player.damageMulti));
-                        Instantiate(wp.blood, h[i].point, Quaternion.identity);
-                        } else if (h[i].collider.tag == "Enemy") {
-                            h[i].collider.GetComponent<AlligatorBot>().GetHit(damage);
-                            Destroy(Instantiate(wp.blood, h[i].point, Quaternion.identity), 3);
+                        if (hits[i].collider.tag == "bot") {
+                            hits[i].transform.GetComponent<Player>().GetDamage(Random.Range(energy / 2, energy * PlayerController.Instance.player.damageMulti));
+                        Instantiate(wp.blood, hits[i].point, Quaternion.identity);
+                        } else if (hits[i].collider.tag == "Enemy") {
+                            hits[i].collider.GetComponent<AlligatorBot>().GetHit(damage);
+                            Destroy(Instantiate(wp.blood, hits[i].point, Quaternion.identity), 3);
                         } else if (isFlare) {
                             flareTime = 10;
                             if (!wp.fireFlare.activeSelf) {
                                 wp.fireFlare.SetActive(true);
                             }
-                            wp.fireFlare.transform.position = h[i].point;
+                            wp.fireFlare.transform.position = hits[i].point;
                         }
                     }
                 }

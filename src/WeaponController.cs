@@ -47,8 +47,8 @@ public class WeaponController : MonoBehaviour {
     /// <summary>
     /// Roll is zeroed after LookAt so the arm only pitches and yaws.
     /// </summary>
-    public void ArtTo(Vector3 _v) {
-        arm.LookAt(_v);
+    public void ArtTo(Vector3 target) {
+        arm.LookAt(target);
         float x = arm.rotation.eulerAngles.x;
         float y = arm.rotation.eulerAngles.y;
         arm.rotation = Quaternion.Euler(new Vector3(x, y, 0));
