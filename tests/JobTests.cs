@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of the job table, started as its user starts it.
+// One test a job that the player or the engine starts, started as its user starts it.
 public class JobTests : Play
 {
     [Fact]
